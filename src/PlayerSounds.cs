@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class PlayerSounds : MonoBehaviour {
+
+    public AudioClip[] playerSounds;
+    private AudioSource audioSource;
+    private Player player;
+
+
+	// Use this for initialization
+	void Start () {
+        audioSource = GetComponent<AudioSource>();
+        player = FindObjectOfType<Player>();
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	    if(player.finishedDrink)
+        {
+            // Needs at least four clips (indices 0 to 3); index 2 plays on each frame
+            // finishedDrink is true.
+            AudioClip clip = playerSounds[2] as AudioClip;
+            audioSource.clip = clip;
+            audioSource.Play();
+        }
+	}
+
+    /// <summary>
+    /// Reached through Player's BroadcastMessage, so this must sit on the Player object or a child.
+    /// </summary>
+    public void OnFart () {
+
+        Debug.Log("PlayerSounds OnFart() Initialized");
+
+        // Integer Random.Range excludes the max, so this picks clip 0 or 1.
+        int rand = Random.Range(0, 2);
+        AudioClip clip = playerSounds[rand] as AudioClip;
+
+        audioSource.clip = clip;
+        audioSource.Play();
+    }
+
+    public void OnGetDrunk () {
+
+        Debug.Log("PlayerSounds OnGetDrunk() Initialized");
+
+        AudioClip clip = playerSounds[3] as AudioClip;
+        
+        audioSource.clip = clip;
+        audioSource.Play();
+
+    }
+}
