@@ -122,6 +122,7 @@ public static class Program {
 		GameObject drunkText = new GameObject("Drunk Text");
 		drunkText.SetActive(false);
 		player.AddComponent<Player>().drunkText = drunkText;
+		player.AddComponent<FartSmell>();
 		player.AddComponent<AudioSource>();
 		player.AddComponent<PlayerSounds>().playerSounds = new[] { new AudioClip("fart 1"), new AudioClip("fart 2"), new AudioClip("drink"), new AudioClip("drunk") };
 

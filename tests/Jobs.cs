@@ -148,6 +148,16 @@ public class Jobs {
 	}
 
 	[Fact]
+	public void AFartDisgustsTheNearNpcOnceAndNotTheFarOne () {
+		Game();
+		Program.Step("Fart");
+		Assert.True(GameObject.Find("NPC Near").GetComponent<NPCSounds>().disgusted);
+		Assert.Equal(1, Heard("NPC Near plays disgust"));
+		Assert.False(GameObject.Find("NPC Far").GetComponent<NPCSounds>().disgusted);
+		Assert.Equal(0, Heard("NPC Far plays disgust"));
+	}
+
+	[Fact]
 	public void PatrolWalksItsPointsInOrderRoundAndRound () {
 		Game();
 		GameObject npc = GameObject.Find("NPC Near");

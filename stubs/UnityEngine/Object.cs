@@ -124,6 +124,11 @@ namespace UnityEngine {
 			foreach (Transform child in transform.children.ToList()) child.BroadcastMessage(methodName);
 		}
 
+		// The object, then each parent.
+		public void SendMessageUpwards (string methodName, SendMessageOptions options) {
+			for (Transform owner = transform; owner != null; owner = owner.parent) owner.gameObject.SendMessage(methodName);
+		}
+
 		internal virtual Component Copy () {
 			return (Component)MemberwiseClone();
 		}
@@ -186,6 +191,9 @@ namespace UnityEngine {
 			Debug.Log(message);
 		}
 	}
+
+	// A missing receiver is never an error here.
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	public class HideInInspector : System.Attribute {
 	}

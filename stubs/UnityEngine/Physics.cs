@@ -1,4 +1,6 @@
 // A stand-in for the Unity engine, not the engine: bodies, colliders and the contacts the host sends.
+using System.Linq;
+
 namespace UnityEngine {
 
 	// Mass 1: a force changes velocity by force × deltaTime.
@@ -21,12 +23,15 @@ namespace UnityEngine {
 		}
 	}
 
-	public class MeshCollider : Component {
+	public class Collider : Component {
 
 		public bool enabled = true;
 	}
 
-	public class CapsuleCollider : Component {
+	public class MeshCollider : Collider {
+	}
+
+	public class CapsuleCollider : Collider {
 
 		public float height;
 	}
@@ -39,5 +44,14 @@ namespace UnityEngine {
 	public struct ContactPoint {
 
 		public Vector3 normal;
+	}
+
+	public static class Physics {
+
+		// The enabled colliders of the scene whose object lies within radius of position.
+		public static Collider[] OverlapSphere (Vector3 position, float radius) {
+			return Scene.objects.Where(o => o.activeSelf && Vector3.Distance(o.transform.position, position) <= radius)
+				.SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
+		}
 	}
 }
