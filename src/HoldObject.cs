@@ -90,7 +90,7 @@ public class HoldObject : MonoBehaviour {
 		
 		if(!beingHeld) {
 			
-		    playerMovement.currentObject.layer = 0;    
+		    gameObject.layer = 0;    
 			rb.useGravity = true;
 			collider.GetComponent<MeshCollider>().enabled = true;
 			

@@ -110,6 +110,8 @@ public class Jobs {
 		Program.Step("50");
 		Assert.Equal(0.125f, Meter("Drinking Meter"));
 		Assert.Equal(1, Heard("Player plays drink"));
+		// The held drink stays on the layer where it isn't detected.
+		Assert.Equal(8, second.layer);
 		Assert.InRange(second.transform.position.z - camera.position.z, 0.4f, 0.6f);
 
 		Program.Step("100 Vertical=-1");
