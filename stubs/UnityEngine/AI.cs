@@ -4,16 +4,28 @@ namespace UnityEngine.AI {
 	public class NavMeshAgent : Component {
 
 		public bool autoBraking = true;
-		public Vector3 destination;
+		// A new destination's path is found at the end of the next frame; until then the old path stands.
+		public bool pathPending;
+		Vector3 target, pathEnd;
+		int askedAt;
 
+		public Vector3 destination {
+			get { return target; }
+			set { target = value; pathPending = true; askedAt = Time.frameCount; }
+		}
+
+		// Along the current path.
 		public float remainingDistance {
-			get { return Vector3.Distance(transform.position, destination); }
+			get { return Vector3.Distance(transform.position, pathEnd); }
 		}
 
 		// At the engine's default speed of 3.5 units a second.
 		internal override void Simulate () {
+			if (pathPending && Time.frameCount == askedAt) return;
+			pathEnd = target;
+			pathPending = false;
 			float step = 3.5f * Time.deltaTime, left = remainingDistance;
-			transform.position = left <= step ? destination : transform.position + (destination - transform.position) * (step / left);
+			transform.position = left <= step ? pathEnd : transform.position + (pathEnd - transform.position) * (step / left);
 		}
 	}
 }
