@@ -21,7 +21,7 @@ namespace UnityEngine.AI {
 
 		// At the engine's default speed of 3.5 units a second.
 		internal override void Simulate () {
-			if (pathPending && Time.frameCount == askedAt) return;
+			if (Time.frameCount == askedAt) return;
 			pathEnd = target;
 			pathPending = false;
 			float step = 3.5f * Time.deltaTime, left = remainingDistance;
