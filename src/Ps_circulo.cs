@@ -16,21 +16,20 @@ public class Ps_circulo : MonoBehaviour
         ParticleSystem ps = GetComponent<ParticleSystem>();
 
         var em = ps.emission; //añadido particleSystem.emission
-        var flocom = ps.velocityOverLifetime;
+        var velocityOverLifetime = ps.velocityOverLifetime;
 
-        // Etapa 2a
-        flocom.enabled = true;
+        velocityOverLifetime.enabled = true;
         em.enabled = true;
         // Local space makes the circular velocity turn with the emitter's rotation.
-        flocom.space = ParticleSystemSimulationSpace.Local;
+        velocityOverLifetime.space = ParticleSystemSimulationSpace.Local;
         // Zero start speed leaves velocityOverLifetime as the only motion, keeping the path
         // circular.
         ps.startSpeed = 0f;
 
-        // Etapa 2b z
-        flocom.z = new ParticleSystem.MinMaxCurve(10, zvalue);
+        // z
+        velocityOverLifetime.z = new ParticleSystem.MinMaxCurve(10, zvalue);
 
-        // Etapa 2c x
+        // x
         AnimationCurve curvex = new AnimationCurve();
 
         /* Recorremos una serie de tiempos y añadimos una clave en
@@ -41,15 +40,15 @@ public class Ps_circulo : MonoBehaviour
             // t spans 0 to 1 inclusive; with resolution 20 the step is 1/19, so the last key sits
             // at t = 1 and closes the loop. Resolution must be at least 2.
             float t = i / (resolution - 1f);
-            float collar = Mathf.Sin(t * 2f * Mathf.PI);
-            curvex.AddKey(t, collar);
+            float sine = Mathf.Sin(t * 2f * Mathf.PI);
+            curvex.AddKey(t, sine);
         }
 
         // The multiplier scales the ±1 curve to ±10 units per second.
-        flocom.x = new ParticleSystem.MinMaxCurve(10, curvex);
+        velocityOverLifetime.x = new ParticleSystem.MinMaxCurve(10, curvex);
 
 
-        // Etapa 11d y
+        // y
         AnimationCurve curvey = new AnimationCurve();
 
         /* Recorremos una serie de tiempos y añadimos una clave en
@@ -58,11 +57,11 @@ public class Ps_circulo : MonoBehaviour
         for (int i = 0; i < resolution; i++)
         {
             float t = i / (resolution - 1f);
-            float collar = Mathf.Cos(t * 2f * Mathf.PI);
-            curvey.AddKey(t, collar);
+            float cosine = Mathf.Cos(t * 2f * Mathf.PI);
+            curvey.AddKey(t, cosine);
         }
 
-        flocom.y = new ParticleSystem.MinMaxCurve(10, curvey);
+        velocityOverLifetime.y = new ParticleSystem.MinMaxCurve(10, curvey);
     }
 
     void Start()
