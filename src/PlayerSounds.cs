@@ -19,8 +19,7 @@ public class PlayerSounds : MonoBehaviour {
         {
             // Needs at least four clips (indices 0 to 3); index 2 plays on each frame
             // finishedDrink is true.
-            AudioClip clip = playerSounds[2] as AudioClip;
-            audioSource.clip = clip;
+            audioSource.clip = playerSounds[2];
             audioSource.Play();
         }
 	}
@@ -33,10 +32,7 @@ public class PlayerSounds : MonoBehaviour {
         Debug.Log("PlayerSounds OnFart() Initialized");
 
         // Integer Random.Range excludes the max, so this picks clip 0 or 1.
-        int rand = Random.Range(0, 2);
-        AudioClip clip = playerSounds[rand] as AudioClip;
-
-        audioSource.clip = clip;
+        audioSource.clip = playerSounds[Random.Range(0, 2)];
         audioSource.Play();
     }
 
@@ -44,9 +40,7 @@ public class PlayerSounds : MonoBehaviour {
 
         Debug.Log("PlayerSounds OnGetDrunk() Initialized");
 
-        AudioClip clip = playerSounds[3] as AudioClip;
-        
-        audioSource.clip = clip;
+        audioSource.clip = playerSounds[3];
         audioSource.Play();
 
     }
